@@ -36,7 +36,7 @@ namespace cycling
 			this.button_sz_indit = new System.Windows.Forms.Button();
 			this.label_sz_darabszam = new System.Windows.Forms.Label();
 			this.numericUpDown_sz_darabszam = new System.Windows.Forms.NumericUpDown();
-			this.panel_kerdes = new System.Windows.Forms.Panel();
+			this.panel_kerdes = new my_panel();
 			this.button_szabaly = new System.Windows.Forms.Button();
 			this.button_exit = new System.Windows.Forms.Button();
 			this.button_newgame = new System.Windows.Forms.Button();
