@@ -26,6 +26,7 @@ namespace cycling.Tests
 
         [Theory]
         [InlineData("memoria", "memoria.ini")]
+        [InlineData("kviz", "kviz.ini")]
         public void WithoutDataTheGameShowsHibaAndCloses(string jatek, string fajl)
         {
             string ures = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
