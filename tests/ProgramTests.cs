@@ -27,6 +27,7 @@ namespace cycling.Tests
         [Theory]
         [InlineData("memoria", "memoria.ini")]
         [InlineData("kviz", "kviz.ini")]
+        [InlineData("kviz2", "kviz2.ini")]
         public void WithoutDataTheGameShowsHibaAndCloses(string jatek, string fajl)
         {
             string ures = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
