@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -66,6 +67,43 @@ namespace cycling.Tests
         public static object ProgramHiv(string nev, params object[] args)
         {
             return typeof(memory).Assembly.GetType("cycling.Program").GetMethod(nev, Minden).Invoke(null, args);
+        }
+
+        // Runs the quizzes' 1 s pause and 16 flashes that judge a marked answer; the action, if
+        // any, runs after the first flash.
+        public static void Kiertekel(Form f, Action villogasKozben = null)
+        {
+            Gomb(f, "timer_jelol_Tick");
+            for (int i = 0; i < 16; i++)
+            {
+                Gomb(f, "timer_villog_Tick");
+                if (i == 0 && villogasKozben != null)
+                    villogasKozben();
+            }
+        }
+
+        // New game, rules and exit of a quiz do nothing while an answer flashes.
+        public static void GombokVarnak(Form f)
+        {
+            Assert.Empty(Uzenetek(() =>
+            {
+                Gomb(f, "button_newgame_Click");
+                Gomb(f, "button_szabaly_Click");
+                Gomb(f, "button_exit_Click");
+            }));
+            Assert.Equal(3, Mezo(f, "status"));
+            Assert.False(f.IsDisposed);
+        }
+
+        // Between questions they work: rules, then a new game, then exit.
+        public static void GombokKerdesekKozott(Form f, string szabaly)
+        {
+            Assert.StartsWith(szabaly, Uzenetek(() => Gomb(f, "button_szabaly_Click")).Single());
+            Gomb(f, "button_newgame_Click");
+            Assert.Equal(0, Mezo(f, "status"));
+            Assert.True(((Control)Mezo(f, "groupBox_mod")).Enabled);
+            Gomb(f, "button_exit_Click");
+            Assert.True(f.IsDisposed);
         }
 
         // Calls a button's Click handler, as a click on it does.

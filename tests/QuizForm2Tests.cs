@@ -8,7 +8,6 @@ namespace cycling.Tests
     public class QuizForm2Tests
     {
         static string[,] Aktualis(Form f) { return (string[,])Jatekok.Mezo(f, "Aktualis"); }
-        static int Status(Form f) { return (int)Jatekok.Mezo(f, "status"); }
 
         static void Katt(Form f, int y)
         {
@@ -26,9 +25,7 @@ namespace cycling.Tests
         static void Valasz(Form f, int sor)
         {
             Katt(f, 300 + sor * 30 + 15);
-            Jatekok.Gomb(f, "timer_jelol_Tick");
-            for (int i = 0; i < 16; i++)
-                Jatekok.Gomb(f, "timer_villog_Tick");
+            Jatekok.Kiertekel(f);
         }
 
         [Fact]
@@ -69,7 +66,7 @@ namespace cycling.Tests
                 Jatekok.Gomb(f, "button_sz_indit_Click");
                 Katt(f, 100);
                 Katt(f, 330);
-                Assert.Equal(1, Status(f));
+                Assert.Equal(1, Jatekok.Mezo(f, "status"));
 
                 Valasz(f, Sor(f, true));
                 Assert.Equal(1, Jatekok.Mezo(f, "helyes"));
@@ -80,7 +77,7 @@ namespace cycling.Tests
                     Valasz(f, Sor(f, true));
                 Assert.Equal(new[] { "Játék vége: Helyes válaszok száma: 5.\nRossz válaszok száma: 1." },
                     Jatekok.Uzenetek(() => Valasz(f, Sor(f, true))));
-                Assert.Equal(0, Status(f));
+                Assert.Equal(0, Jatekok.Mezo(f, "status"));
             }
         }
 
@@ -91,26 +88,8 @@ namespace cycling.Tests
             {
                 Jatekok.Gomb(f, "button_sz_indit_Click");
                 Katt(f, 315);
-                Jatekok.Gomb(f, "timer_jelol_Tick");
-                Jatekok.Gomb(f, "timer_villog_Tick");
-                Assert.Empty(Jatekok.Uzenetek(() =>
-                {
-                    Jatekok.Gomb(f, "button_newgame_Click");
-                    Jatekok.Gomb(f, "button_szabaly_Click");
-                    Jatekok.Gomb(f, "button_exit_Click");
-                }));
-                Assert.Equal(3, Status(f));
-                Assert.False(f.IsDisposed);
-
-                for (int i = 1; i < 16; i++)
-                    Jatekok.Gomb(f, "timer_villog_Tick");
-                Assert.StartsWith("Szabály: A játékosnak különböző, kerékpáros kvízkérdéseket teszt fel a program.",
-                    Jatekok.Uzenetek(() => Jatekok.Gomb(f, "button_szabaly_Click")).Single());
-                Jatekok.Gomb(f, "button_newgame_Click");
-                Assert.Equal(0, Status(f));
-                Assert.True(((Control)Jatekok.Mezo(f, "groupBox_mod")).Enabled);
-                Jatekok.Gomb(f, "button_exit_Click");
-                Assert.True(f.IsDisposed);
+                Jatekok.Kiertekel(f, () => Jatekok.GombokVarnak(f));
+                Jatekok.GombokKerdesekKozott(f, "Szabály: A játékosnak különböző, kerékpáros kvízkérdéseket teszt fel a program.");
             }
         }
     }

@@ -9,7 +9,6 @@ namespace cycling.Tests
     public class QuizFormTests
     {
         static ComboBox Combo(Form f, string nev) { return (ComboBox)Jatekok.Mezo(f, nev); }
-        static int Status(Form f) { return (int)Jatekok.Mezo(f, "status"); }
 
         static void Szuro(Form f, int verseny, int kezdo, int zaro, int darab = 6)
         {
@@ -40,9 +39,7 @@ namespace cycling.Tests
         static void Valasz(Form f, int verseny, int ev)
         {
             Megjelol(f, verseny, ev);
-            Jatekok.Gomb(f, "timer_jelol_Tick");
-            for (int i = 0; i < 16; i++)
-                Jatekok.Gomb(f, "timer_villog_Tick");
+            Jatekok.Kiertekel(f);
         }
 
         [Fact]
@@ -66,7 +63,7 @@ namespace cycling.Tests
             using (Form f = Jatekok.Indit("kviz"))
             {
                 Jatekok.Gomb(f, "button_sz_indit_Click");
-                Assert.Equal(1, Status(f));
+                Assert.Equal(1, Jatekok.Mezo(f, "status"));
                 Assert.Equal(new object[] { "(Nincs kiválasztva)", "Tour de France", "Giro d'Italia" }, Combo(f, "comboBox_v_verseny").Items.Cast<object>());
                 Assert.Equal(new object[] { "(Nincs kiválasztva)", "2005", "2006" }, Combo(f, "comboBox_v_evszam").Items.Cast<object>());
                 Assert.Equal(6, ((int[])Jatekok.Mezo(f, "Aktualis")).Take(6).Distinct().Count());
@@ -81,7 +78,7 @@ namespace cycling.Tests
                 Assert.Equal(2, uzenetek.Count);
                 Assert.StartsWith("Hiba: A kiválasztott kategóriák csak egy évszámot és egy versenyt tartalmaznak!", uzenetek[0]);
                 Assert.StartsWith("Hiba: A kiválasztott kategóriák nem tartalmaznak elegendő kérdést, a program csak 6 darab kérdésből tud választani!", uzenetek[1]);
-                Assert.Equal(0, Status(f));
+                Assert.Equal(0, Jatekok.Mezo(f, "status"));
                 Assert.True(((Control)Jatekok.Mezo(f, "groupBox_mod")).Enabled);
             }
         }
@@ -94,7 +91,7 @@ namespace cycling.Tests
                 Jatekok.Gomb(f, "button_sz_indit_Click");
                 Megjelol(f, 0, 0);
                 Megjelol(f, Helyes(f)[0], 0);
-                Assert.Equal(1, Status(f));
+                Assert.Equal(1, Jatekok.Mezo(f, "status"));
 
                 int[] h = Helyes(f);
                 Valasz(f, h[0], h[1]);
@@ -111,7 +108,7 @@ namespace cycling.Tests
                 h = Helyes(f);
                 Assert.Equal(new[] { "Játék vége: Helyes válaszok száma: 3.\nFélig helyes válaszok száma: 2.\nRossz válaszok száma: 1." },
                     Jatekok.Uzenetek(() => Valasz(f, h[0], h[1])));
-                Assert.Equal(0, Status(f));
+                Assert.Equal(0, Jatekok.Mezo(f, "status"));
             }
         }
 
@@ -124,7 +121,7 @@ namespace cycling.Tests
                 Jatekok.Gomb(f, "button_sz_indit_Click");
                 Assert.Equal(new object[] { "Tour de France" }, Combo(f, "comboBox_v_verseny").Items.Cast<object>());
                 Megjelol(f, 0, 0);
-                Assert.Equal(1, Status(f));
+                Assert.Equal(1, Jatekok.Mezo(f, "status"));
                 for (int i = 0; i < 5; i++)
                     Valasz(f, 0, Helyes(f)[1]);
                 Assert.Equal(new[] { "Játék vége: Helyes válaszok száma: 5.\nRossz válaszok száma: 1." },
@@ -149,27 +146,8 @@ namespace cycling.Tests
                 Jatekok.Gomb(f, "button_sz_indit_Click");
                 int[] h = Helyes(f);
                 Megjelol(f, h[0], h[1]);
-                Jatekok.Gomb(f, "timer_jelol_Tick");
-                Jatekok.Gomb(f, "timer_villog_Tick");
-                Assert.Empty(Jatekok.Uzenetek(() =>
-                {
-                    Jatekok.Gomb(f, "button_newgame_Click");
-                    Jatekok.Gomb(f, "button_szabaly_Click");
-                    Jatekok.Gomb(f, "button_exit_Click");
-                }));
-                Assert.Equal(3, Status(f));
-                Assert.False(f.IsDisposed);
-
-                for (int i = 1; i < 16; i++)
-                    Jatekok.Gomb(f, "timer_villog_Tick");
-                Assert.Equal(new[] { "Szabály: A játékosnak különböző, kerékpáros képeket mutat a program.\nMinden képről meg kell mondani, hogy mely évben, azon belül pedig melyik eseményen készült." },
-                    Jatekok.Uzenetek(() => Jatekok.Gomb(f, "button_szabaly_Click")));
-                Jatekok.Gomb(f, "button_newgame_Click");
-                Assert.Equal(0, Status(f));
-                Assert.False(((Control)Jatekok.Mezo(f, "panel_kerdes")).Visible);
-                Assert.True(((Control)Jatekok.Mezo(f, "groupBox_mod")).Enabled);
-                Jatekok.Gomb(f, "button_exit_Click");
-                Assert.True(f.IsDisposed);
+                Jatekok.Kiertekel(f, () => Jatekok.GombokVarnak(f));
+                Jatekok.GombokKerdesekKozott(f, "Szabály: A játékosnak különböző, kerékpáros képeket mutat a program.\nMinden képről meg kell mondani, hogy mely évben, azon belül pedig melyik eseményen készült.");
             }
         }
     }
