@@ -350,15 +350,14 @@ namespace cycling
                     }
                     catch (Exception)
                     {
-                        // A failed image load closes the form only when the set declares fewer
-                        // than ten images.
-                        if (db < 10)
-                        {
-                            MessageBox.Show("Hiányzó kép(ek)!", "HIBA");
-                            this.Close();
-                        }
+                        // A failed image load closes the form.
+                        MessageBox.Show("Hiányzó kép(ek)!", "HIBA");
+                        this.Close();
                     }
                     file2.Close();
+                    // The twenty cards need ten different images from every set.
+                    if (db < 10)
+                        throw new Exception();
                 }
                 file.Close();
 

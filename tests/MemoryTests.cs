@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -139,6 +140,25 @@ namespace cycling.Tests
                 Assert.Equal(new[] { "Játék vége: A 'kék' játékos nyert!" }, uzenetek);
                 Assert.Equal(10, Jatekok.Mezo(f, "pont2"));
             }
+        }
+
+        [Fact]
+        public void AMissingCardImageShowsHibaAndCloses()
+        {
+            // A copy of the data whose ten-image jersey set lacks one of its files.
+            string mappa = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string forras = Path.Combine(Jatekok.Adatok, "memoria");
+            foreach (string fajl in Directory.GetFiles(forras, "*", SearchOption.AllDirectories))
+                if (!fajl.EndsWith("piros.jpg"))
+                {
+                    string cel = Path.Combine(mappa, "memoria" + fajl.Substring(forras.Length));
+                    Directory.CreateDirectory(Path.GetDirectoryName(cel));
+                    File.Copy(fajl, cel);
+                }
+            Form f = null;
+            Assert.Equal(new[] { "HIBA: Hiányzó kép(ek)!" }, Jatekok.Uzenetek(() => f = Jatekok.Indit("memoria", mappa)));
+            Assert.True(f.IsDisposed);
+            Directory.Delete(mappa, true);
         }
 
         [Fact]
