@@ -290,11 +290,11 @@ namespace cycling
 
         private void memory_Load(object sender, System.EventArgs e)
         {
+            System.IO.StreamReader file = null, file2 = null;
             try
             {
                 Felforditva = new int[20];
                 Mezok = new int[20];
-                System.IO.StreamReader file;
                 // Code page 1250 is used to read the accented display names.
                 file = new System.IO.StreamReader("memoria/memoria.ini", Encoding.GetEncoding(1250));
                 string s;
@@ -332,7 +332,6 @@ namespace cycling
                     kep_nev = file.ReadLine();
                     comboBox_kep.Items.Add(file.ReadLine());
 
-                    System.IO.StreamReader file2;
                     // Each set folder holds a text file named after the folder. It has a skipped
                     // line, an image count, then an image name and a caption per image.
                     file2 = new System.IO.StreamReader("memoria/" + kep_nev + "/" + kep_nev + ".txt", Encoding.GetEncoding(1250));
@@ -426,6 +425,14 @@ namespace cycling
             {
                 MessageBox.Show("Ellenőrizze az ini fájl (memoria.ini) és a benne megadott képek meglétét a 'memoria' mappában!", "HIBA");
                 this.Close();
+            }
+            finally
+            {
+                // The readers are closed on every path, also when reading fails midway.
+                if (file != null)
+                    file.Close();
+                if (file2 != null)
+                    file2.Close();
             }
         } //memory_Load vége
 

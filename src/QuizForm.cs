@@ -666,13 +666,14 @@ namespace cycling
         private void kviz_Load(object sender, EventArgs e)
         {
             int i, j, k;
+            StreamReader olvas = null, olvas2 = null;
             try
             {
                 panel_kerdes.Visible = false;
 
                 font = new Font("Microsoft Sans Serif", 8, FontStyle.Regular, GraphicsUnit.Point);
 
-                StreamReader olvas = new StreamReader("kviz/kviz.ini", Encoding.GetEncoding(1250));
+                olvas = new StreamReader("kviz/kviz.ini", Encoding.GetEncoding(1250));
 
                 olvas.ReadLine();
                 temakor=olvas.ReadLine();
@@ -716,7 +717,7 @@ namespace cycling
                 k = 0;
                 for (i = 0; i < db; i++)
                 {
-                    StreamReader olvas2 = new StreamReader("kviz/" + Kategoria[i, 0] + ".txt", Encoding.GetEncoding(1250));
+                    olvas2 = new StreamReader("kviz/" + Kategoria[i, 0] + ".txt", Encoding.GetEncoding(1250));
                     // Each category file has one header line, then two lines per question: the
                     // image file name and the info text.
                     olvas2.ReadLine();
@@ -761,6 +762,14 @@ namespace cycling
             // Any read or parse failure closes the form, since later handlers rely on every array
             // set up here.
             Close();
+            }
+            finally
+            {
+                // The readers are closed on every path, also when reading fails midway.
+                if (olvas != null)
+                    olvas.Close();
+                if (olvas2 != null)
+                    olvas2.Close();
             }
         }
 

@@ -383,6 +383,7 @@ namespace cycling
 
         void kviz2_Load(object sender, System.EventArgs e) //elso betoltesnel lefut
         {            
+            System.IO.StreamReader file = null, file2 = null;
             try
             {
                 //kotelezo gombok letiltasa:
@@ -391,7 +392,7 @@ namespace cycling
                 font = new System.Drawing.Font("Microsoft Sans Serif", 8, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
 
                 //Temakor beolvasasa:
-                System.IO.StreamReader file = new System.IO.StreamReader("kviz2/kviz2.ini", System.Text.Encoding.GetEncoding(1250));
+                file = new System.IO.StreamReader("kviz2/kviz2.ini", System.Text.Encoding.GetEncoding(1250));
                 file.ReadLine();
                 temakor = file.ReadLine(); //beolvas egy sort
                 file.ReadLine();
@@ -441,7 +442,7 @@ namespace cycling
                 for (i = (0); i < kategoriadb; i++)
                 {
                     Kerdesek[i] = new string[kategoriak2[i], 5];
-                    System.IO.StreamReader file2 = new System.IO.StreamReader("kviz2/kerdes/" + kategoriak[i, 0], System.Text.Encoding.GetEncoding(1250));
+                    file2 = new System.IO.StreamReader("kviz2/kerdes/" + kategoriak[i, 0], System.Text.Encoding.GetEncoding(1250));
                     file2.ReadLine();
                     for (j = (0); j < kategoriak2[i]; j++)
                     {
@@ -488,6 +489,13 @@ namespace cycling
             {
             	System.Windows.Forms.MessageBox.Show(ex.Message, "HIBA");
 				Close();
+            }
+            finally //a fajlok bezarasa hiba eseten is
+            {
+                if (file != null)
+                    file.Close();
+                if (file2 != null)
+                    file2.Close();
             }
         }
 
