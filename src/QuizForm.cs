@@ -555,9 +555,12 @@ namespace cycling
                     }
                     while (ciklus > 0);
                     // Kepek has 20 slots, matching the NumericUpDown maximum of 20. All images are
-                    // loaded here so that paging to the next question does no file I/O.
+                    // loaded here so that paging to the next question does no file I/O. The image
+                    // of an earlier game in the slot is released first.
                     for (db = 0; db < Convert.ToInt16(numericUpDown_sz_darabszam.Value); db++)
                     {
+                        if (Kepek[db] != null)
+                            Kepek[db].Dispose();
                         Kepek[db] = Image.FromFile(Kerdesek[Aktualis[db], 2]);
                     }
                     
