@@ -297,11 +297,10 @@ namespace cycling
                 Mezok = new int[20];
                 // Code page 1250 is used to read the accented display names.
                 file = new System.IO.StreamReader("memoria/memoria.ini", Encoding.GetEncoding(1250));
-                string s;
                 int i, k;
                 // The first line of the ini file is skipped. The next line gives the number of
                 // card backs, followed by a file name and a display name for each.
-                s = file.ReadLine();
+                file.ReadLine();
                 k = Convert.ToInt16(file.ReadLine());
                 Hatterek = new Image[k];
                 for (i = 0; i < k; i++)
@@ -372,14 +371,10 @@ namespace cycling
                 }
 
                 // Alpha 150 of 255 leaves the card picture visible under the colored overlay.
-                Color c1 = Color.FromArgb(150, Color.Red);
-                br1 = new SolidBrush(c1);
-                Color c2 = Color.FromArgb(150, Color.Blue);
-                br2 = new SolidBrush(c2);
-                Color c3 = Color.FromArgb(150, Color.Green);
-                br3 = new SolidBrush(c3);
-                Color c4 = Color.FromArgb(140, Color.White);
-                br4 = new SolidBrush(c4);
+                br1 = new SolidBrush(Color.FromArgb(150, Color.Red));
+                br2 = new SolidBrush(Color.FromArgb(150, Color.Blue));
+                br3 = new SolidBrush(Color.FromArgb(150, Color.Green));
+                br4 = new SolidBrush(Color.FromArgb(140, Color.White));
 
                 // Cells are 120x180 in five columns and four rows. For i = 7, the row is 7/5 = 1,
                 // x = (7-5)*120 = 240 and y = 180. Row 20 holds the two score boxes.
@@ -390,25 +385,19 @@ namespace cycling
                     int y = fel * 180;
                     int x = (i - fel * 5) * 120;
 
-                    Rectangle rectangle = new Rectangle(x, y, 120, 180);
-                    displayRectangles[i, 0] = rectangle;
+                    displayRectangles[i, 0] = new Rectangle(x, y, 120, 180);
 
                     // Index 1 is the bottom 40 pixel strip of a cell, behind the caption. Index 2
                     // is the same strip inset 5 pixels on each side, for the caption text.
                     int szegely = y + 140;
-                    Rectangle rectangle2 = new Rectangle(x, szegely, 120, 40);
-                    displayRectangles[i, 1] = rectangle2;
-                    Rectangle rectangle3 = new Rectangle(x + 5, szegely, 110, 40);
-                    displayRectangles[i, 2] = rectangle3;
+                    displayRectangles[i, 1] = new Rectangle(x, szegely, 120, 40);
+                    displayRectangles[i, 2] = new Rectangle(x + 5, szegely, 110, 40);
                 }
-                Rectangle rectangle4 = new Rectangle(60, 30, 46, 26);
-                displayRectangles[20, 0] = rectangle4;
-                Rectangle rectangle5 = new Rectangle(60, 65, 46, 26);
-                displayRectangles[20, 1] = rectangle5;
+                displayRectangles[20, 0] = new Rectangle(60, 30, 46, 26);
+                displayRectangles[20, 1] = new Rectangle(60, 65, 46, 26);
 
-                StringFormat sf = new StringFormat();
-                format = sf;
-                sf.Alignment = StringAlignment.Center;
+                format = new StringFormat();
+                format.Alignment = StringAlignment.Center;
                 format.LineAlignment = StringAlignment.Center;
 
                 font1 = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point);
@@ -510,8 +499,7 @@ namespace cycling
                     // size is drawn at natural size and centered.
                     if (x == 120 && y == 180)
                     {
-                        int s = Mezok[i];
-                        e.Graphics.DrawImage(Kepek[comboBox_kep.SelectedIndex][s], displayRectangles[i, 0]);
+                        e.Graphics.DrawImage(Kepek[comboBox_kep.SelectedIndex][Mezok[i]], displayRectangles[i, 0]);
                         if (checkBox_info.Checked)
                             e.Graphics.FillRectangle(br4, displayRectangles[i, 1]);
                     }
@@ -525,17 +513,15 @@ namespace cycling
                         if (checkBox_info.Checked)
                         {
                             fel = i / 5;
-                            int s = Mezok[i];
                             // With captions shown, the image is centered in the top 150 pixels,
                             // clear of the caption strip. For width 100 the left offset is
                             // (120-100)/2 = 10.
-                            e.Graphics.DrawImage(Kepek[comboBox_kep.SelectedIndex][s], ((i - fel * 5) * 120) + ((120 - x) / 2), ((150 - y) / 2) + fel * 180);
+                            e.Graphics.DrawImage(Kepek[comboBox_kep.SelectedIndex][Mezok[i]], ((i - fel * 5) * 120) + ((120 - x) / 2), ((150 - y) / 2) + fel * 180);
                         }
                         else
                         {
                             fel = i / 5;
-                            int s = Mezok[i];
-                            e.Graphics.DrawImage(Kepek[comboBox_kep.SelectedIndex][s], ((i - fel * 5) * 120) + ((120 - x) / 2), ((180 - y) / 2) + fel * 180);
+                            e.Graphics.DrawImage(Kepek[comboBox_kep.SelectedIndex][Mezok[i]], ((i - fel * 5) * 120) + ((120 - x) / 2), ((180 - y) / 2) + fel * 180);
                         }
                     }
 
