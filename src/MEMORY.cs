@@ -249,8 +249,8 @@ namespace cycling
             for (i = 0; i < 20; i++)
             {
                 // Every field starts face down. 0 is face down, 3 is turned in the current
-                // attempt, and 1 or 2 is a pair found by the red or blue player (solo play always
-                // uses 1).
+                // attempt, and 1 or 2 is a pair found by the red or blue player (solo play passes
+                // the turn as well, and draws both alike).
                 Felforditva[i] = 0;
             }
 
