@@ -483,8 +483,7 @@ namespace cycling
                 // shuffle below needs i >= 2 to find two different indices.
                 if(i<Convert.ToInt16(numericUpDown_sz_darabszam.Value))
                 {
-                    int ii=i;
-                    MessageBox.Show("A kiválasztott kategóriák nem tartalmaznak elegendő kérdést, a program csak "+ii+" darab kérdésből tud választani!\nBővítse a szűrőfeltételeket, vagy kisebb darabszámot adjon meg a kérdésekhez!", "Hiba");
+                    MessageBox.Show("A kiválasztott kategóriák nem tartalmaznak elegendő kérdést, a program csak "+i+" darab kérdésből tud választani!\nBővítse a szűrőfeltételeket, vagy kisebb darabszámot adjon meg a kérdésekhez!", "Hiba");
                 }
                 else
                 {
@@ -543,13 +542,8 @@ namespace cycling
                             j = (Math.Abs(a.Next()) % i);
                         }
                         while (masik == j);
-                        int[] seged;
-                        // seged refers to the same array as Aktualis, so writing through either
-                        // name swaps within one array.
-                        seged = Aktualis;
-                        int mp;
-                        mp = seged[masik];
-                        seged[masik] = seged[j];
+                        int mp = Aktualis[masik];
+                        Aktualis[masik] = Aktualis[j];
                         Aktualis[j] = mp;
                         ciklus--;
                     }
@@ -590,7 +584,7 @@ namespace cycling
             if (status!=0)
             {
                 e.Graphics.FillRectangle(Brushes.White, displayRectangles[0]);
-                e.Graphics.DrawString((sorszam + 1) + ". kérdés", font, Brushes.Black, (RectangleF)displayRectangles[0], format);
+                e.Graphics.DrawString((sorszam + 1) + ". kérdés", font, Brushes.Black, displayRectangles[0], format);
                 e.Graphics.DrawRectangle(Pens.Black, displayRectangles[0]);
                 
                 e.Graphics.FillRectangle(Brushes.White, displayRectangles[1]);
@@ -648,13 +642,13 @@ namespace cycling
                 if (checkBox_sz_info.Checked)
                 {
                     e.Graphics.FillRectangle(Brushes.White, displayRectangles[4]);
-                    e.Graphics.DrawString("Információ", font, Brushes.Black, (RectangleF)displayRectangles[4], format);
+                    e.Graphics.DrawString("Információ", font, Brushes.Black, displayRectangles[4], format);
                     e.Graphics.DrawRectangle(Pens.Black, displayRectangles[4]);
                     
                     e.Graphics.FillRectangle(Brushes.White, displayRectangles[5]);
                     // The text is laid out in the inner rectangle 6, which is inset 5 px inside
                     // the framed rectangle 5, so it does not touch the border.
-                    e.Graphics.DrawString(Kerdesek[Aktualis[sorszam], 1], font, Brushes.Black, (RectangleF)displayRectangles[6], format);
+                    e.Graphics.DrawString(Kerdesek[Aktualis[sorszam], 1], font, Brushes.Black, displayRectangles[6], format);
                     e.Graphics.DrawRectangle(Pens.Black, displayRectangles[5]);
                 }
             }
@@ -685,12 +679,12 @@ namespace cycling
 
                 evszamk = Convert.ToInt16(olvas.ReadLine());
                 evszamv = Convert.ToInt16(olvas.ReadLine());
-                numericUpDown_sz_evszamk.Minimum = (decimal)evszamk;
-                numericUpDown_sz_evszamk.Maximum = (decimal)evszamv;
-                numericUpDown_sz_evszamk.Value = (decimal)evszamk;
-                numericUpDown_sz_evszamv.Minimum = (decimal)evszamk;
-                numericUpDown_sz_evszamv.Maximum = (decimal)evszamv;
-                numericUpDown_sz_evszamv.Value = (decimal)evszamv;
+                numericUpDown_sz_evszamk.Minimum = evszamk;
+                numericUpDown_sz_evszamk.Maximum = evszamv;
+                numericUpDown_sz_evszamk.Value = evszamk;
+                numericUpDown_sz_evszamv.Minimum = evszamk;
+                numericUpDown_sz_evszamv.Maximum = evszamv;
+                numericUpDown_sz_evszamv.Value = evszamv;
 
                 int db = Convert.ToInt16(olvas.ReadLine());
                 Kategoria = new string[db, 2];
@@ -790,9 +784,6 @@ namespace cycling
 
         private void timer_villog_Tick(object sender, EventArgs e)
         {
-            // ii = 1 turns the question count into the last zero-based sorszam.
-            int ii=1;
-
             jelolve = !jelolve;
             panel_kerdes.Refresh();
 
@@ -832,7 +823,7 @@ namespace cycling
                         felig++;
                 }
             status=1;
-            if(sorszam<numericUpDown_sz_darabszam.Value-ii)
+            if(sorszam<numericUpDown_sz_darabszam.Value-1)
             {
                 sorszam++;
                 comboBox_v_verseny.SelectedIndex = 0;
@@ -875,17 +866,11 @@ namespace cycling
         {
             if (status == 0)
             {
-                int akt_szelesseg, akt_magassag;
-                akt_szelesseg = hatter.Width;
-                akt_magassag = hatter.Height;
-                e.Graphics.DrawImage(hatter, 0, 0, akt_szelesseg, akt_magassag);
+                e.Graphics.DrawImage(hatter, 0, 0, hatter.Width, hatter.Height);
             }
             else
             {
-                int akt_szelesseg, akt_magassag;
-                akt_szelesseg = Kepek[sorszam].Width;
-                akt_magassag = Kepek[sorszam].Height;
-                e.Graphics.DrawImage(Kepek[sorszam], 0, 0, akt_szelesseg, akt_magassag);
+                e.Graphics.DrawImage(Kepek[sorszam], 0, 0, Kepek[sorszam].Width, Kepek[sorszam].Height);
             }
         }
 
