@@ -459,11 +459,11 @@ namespace cycling
             i=0;
             for(j=0;j<osszdb;j++)
             {
-                int joevszam = Convert.ToInt16(Kerdesek[j,4]);
-                String kept = Kerdesek[j,3];
-                if(evszamk<=joevszam && evszamv>= joevszam)
+                int evszam = Convert.ToInt16(Kerdesek[j,4]);
+                String verseny = Kerdesek[j,3];
+                if(evszamk<=evszam && evszamv>= evszam)
                 {
-                        if(comboBox_sz_verseny.SelectedIndex==0 || kept==Kategoria[comboBox_sz_verseny.SelectedIndex-1,0])
+                        if(comboBox_sz_verseny.SelectedIndex==0 || verseny==Kategoria[comboBox_sz_verseny.SelectedIndex-1,0])
                         {
                             // Aktualis has osszdb slots, so i can never overrun it.
                             Aktualis[i]=j;
