@@ -339,7 +339,7 @@ namespace cycling
             e.Graphics.DrawString((sorszam + 1) + ". kérdés: " + Aktualis[sorszam, 4], font, System.Drawing.Brushes.Black, displayRectangles[4, 1], format);
             e.Graphics.DrawRectangle(System.Drawing.Pens.Black, displayRectangles[4, 0]);
 
-            for (i = (0); i < 4; i++) // A kerdesekre vonatkozo kirajzolasok
+            for (i = 0; i < 4; i++) // A kerdesekre vonatkozo kirajzolasok
             {
                 if (i == valaszidx && (status == 2 || (status == 3 && jelolve)))
                 {
@@ -422,10 +422,8 @@ namespace cycling
                     file.ReadLine();
 
                     //Kategoria file beolvasasa //////////////////////////////////
-                    string s = file.ReadLine();
-                    kategoriak[i, 0] = s;
-                    string s2 = file.ReadLine();
-                    hatterek[i] = System.Drawing.Image.FromFile("kviz2/logo/" + s2);
+                    kategoriak[i, 0] = file.ReadLine();
+                    hatterek[i] = System.Drawing.Image.FromFile("kviz2/logo/" + file.ReadLine());
                     kategoriak[i, 1] = file.ReadLine();
 
                     kategoriak2[i] = System.Convert.ToInt16(file.ReadLine());
@@ -439,12 +437,12 @@ namespace cycling
 
                 //Kerdesek beolvasasa:
                 Kerdesek = new string[kategoriadb][,];
-                for (i = (0); i < kategoriadb; i++)
+                for (i = 0; i < kategoriadb; i++)
                 {
                     Kerdesek[i] = new string[kategoriak2[i], 5];
                     file2 = new System.IO.StreamReader("kviz2/kerdes/" + kategoriak[i, 0], System.Text.Encoding.GetEncoding(1250));
                     file2.ReadLine();
-                    for (j = (0); j < kategoriak2[i]; j++)
+                    for (j = 0; j < kategoriak2[i]; j++)
                     {
                         Kerdesek[i][j, 0] = file2.ReadLine();
                         Kerdesek[i][j, 1] = file2.ReadLine();
@@ -509,8 +507,6 @@ namespace cycling
 
         void timer_villog_Tick(object sender, System.EventArgs e)
         {
-            int v = 1;
-            string[] talalat_tomb = new string[5];  /*5 mert 5 elemre tordulunk a string tombben*/
             jelolve = !jelolve;
             panel_kerdes.Refresh();
             tickcounter++;
@@ -530,8 +526,7 @@ namespace cycling
                 }
                 status = 1;
                 
-                decimal maxkerdes = numericUpDown_sz_darabszam.Value - v;
-                if (sorszam < maxkerdes)
+                if (sorszam < numericUpDown_sz_darabszam.Value - 1)
                 {
                     sorszam++;
                     panel_kerdes.Refresh();
@@ -540,12 +535,7 @@ namespace cycling
                 else
                 {
                     status = 0;
-                    talalat_tomb[0] = "Helyes válaszok száma: ";
-                    talalat_tomb[1] = helyes.ToString();
-                    talalat_tomb[2] = ".\nRossz válaszok száma: ";
-                    talalat_tomb[3] = helytelen.ToString();
-                    talalat_tomb[4] = ".";
-                    System.Windows.Forms.MessageBox.Show(talalat_tomb[0] + talalat_tomb[1] + talalat_tomb[2] + talalat_tomb[3] + talalat_tomb[4], "Játék vége");
+                    System.Windows.Forms.MessageBox.Show("Helyes válaszok száma: " + helyes + ".\nRossz válaszok száma: " + helytelen + ".", "Játék vége");
                 }
             }
         }
@@ -568,9 +558,7 @@ namespace cycling
                 return;
             if (status != 0 && status != 1)
                 return;
-            string a;
-            a = "A játékosnak különböző, " + temakor + " kvízkérdéseket teszt fel a program.\n" + "A kérdések feleletválasztósak: négy válaszlehetőséget is megadunk, " + "melyek közül a játékosnak kell kiválasztania a helyeset.";
-            System.Windows.Forms.MessageBox.Show(a, "Szabály");
+            System.Windows.Forms.MessageBox.Show("A játékosnak különböző, " + temakor + " kvízkérdéseket teszt fel a program.\n" + "A kérdések feleletválasztósak: négy válaszlehetőséget is megadunk, " + "melyek közül a játékosnak kell kiválasztania a helyeset.", "Szabály");
         }
 
         void button_exit_Click(object sender, System.EventArgs e) // kilepes gomb
